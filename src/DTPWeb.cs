@@ -220,8 +220,9 @@ namespace RalveRia.LPAPI
             string protocol = "http";
             string control = string.IsNullOrEmpty(config.Control) ? "lpapi" : config.Control;
             // IP and Port fall back to their defaults when the fields are empty or non-positive,
-            // so a URL can always be formed.
-            string url = string.Format("{0}://{1}:{2}/{3}/{4}", protocol, IP, Port, control, config.Action);
+            // so a URL can always be formed. The request's own IP and Port win where they are set.
+            string url = string.Format("{0}://{1}:{2}/{3}/{4}", protocol, string.IsNullOrEmpty(config.IP) ? IP : config.IP,
+                config.Port > 0 ? config.Port : Port, control, config.Action);
             try
             {
                 url = HttpParam.GetParamString(param, url);
