@@ -156,8 +156,9 @@ namespace RalveRia.LPAPI
                     return printParams.TryGetValue((int)(Number(param, "id") ?? 0), out int value) ? Ok(value) : Fail(LPA_Result.PARAM_ERROR);
                 case "SetParam":
                     int id = (int)(Number(param, "id") ?? 0);
-                    if (!printParams.ContainsKey(id) || Number(param, "value") == null) { return Fail(LPA_Result.PARAM_ERROR); }
-                    printParams[id] = (int)Number(param, "value");
+                    double? newValue = Number(param, "value");
+                    if (!printParams.ContainsKey(id) || newValue == null) { return Fail(LPA_Result.PARAM_ERROR); }
+                    printParams[id] = (int)newValue;
                     return Ok();
                 case "GetItemOrientation":
                 case "GetItemHorizontalAlignment":
@@ -171,13 +172,9 @@ namespace RalveRia.LPAPI
                     layout[action.Substring(3)] = (int)setting;
                     return Ok();
                 case "StartJob":
-                    if (!(Number(param, "width") > 0) || !(Number(param, "height") > 0)) { return Fail(LPA_Result.PARAM_ERROR); }
-                    job = new LPA_Job
-                    {
-                        Name = param.GetValueOrDefault("jobName"),
-                        Width = (double)Number(param, "width") / 100,
-                        Height = (double)Number(param, "height") / 100,
-                    };
+                    double? width = Number(param, "width"), height = Number(param, "height");
+                    if (!(width > 0) || !(height > 0)) { return Fail(LPA_Result.PARAM_ERROR); }
+                    job = new LPA_Job { Name = param.GetValueOrDefault("jobName"), Width = (double)width / 100, Height = (double)height / 100 };
                     pageOpen = false;
                     return Ok();
                 case "StartPage":
@@ -228,7 +225,7 @@ namespace RalveRia.LPAPI
                     });
                     return Ok();
                 case "Print":
-                    try { JsonDocument.Parse(body).Dispose(); }
+                    try { Json.Deserialize(body); }
                     catch (Exception) { return Fail(LPA_Result.PARAM_ERROR); }
                     if (param.GetValueOrDefault("action") == "4096")
                     {
