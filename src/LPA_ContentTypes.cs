@@ -13,7 +13,7 @@ namespace RalveRia.LPAPI
         /// <summary>
         /// JSON
         /// </summary>
-        public const string JSON = "application/json;charset:utf-8";
+        public const string JSON = "application/json;charset=utf-8";
         /// <summary>
         /// url-encoded
         /// </summary>
