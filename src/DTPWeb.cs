@@ -104,13 +104,13 @@ namespace RalveRia.LPAPI
         public static double MM2Pound(double value) { return value * 72 / 25.4; }
         public static double Pound2MM(double value) { return value * 25.4 / 72; }
 
-        private string mIp = "127.0.0.1";
-        private int mPort = 15216;
-        private string mFontName = "黑体";
-        private double mFontHeight = 3.5f;
-        private double mLineWidth = 0.4;
-        private double mRadius = 10.0f;
-        private double mCornerRadius = 1.5f;
+        private string mIp = LPA_Params.IP;
+        private int mPort = LPA_Params.PORT1;
+        private string mFontName = LPA_Params.DEFAULT_FONT_NAME;
+        private double mFontHeight = LPA_Params.DEFAULT_FONT_HEIGHT;
+        private double mLineWidth = LPA_Params.DEFAULT_LINE_WIDTH;
+        private double mRadius = LPA_Params.DEFAULT_RADIUS;
+        private double mCornerRadius = LPA_Params.DEFAULT_CORNER_RADIUS;
         protected DTPWeb()
         {
             // Probing runs in the constructor, so the first GetInstance blocks for up to two 2 s
@@ -133,7 +133,7 @@ namespace RalveRia.LPAPI
         /// <summary>
         /// 15216 is tried first. The || short-circuits, so 35216 is probed only when 15216 fails.
         /// </summary>
-        public bool CheckPlugin() { return CheckPort(15216) || CheckPort(35216); }
+        public bool CheckPlugin() { return CheckPort(LPA_Params.PORT1) || CheckPort(LPA_Params.PORT2); }
         public bool CheckPort(int port)
         {
             string protocol = "http";
@@ -177,13 +177,13 @@ namespace RalveRia.LPAPI
             return false;
         }
 
-        public string IP { get { return !string.IsNullOrEmpty(mIp) ? mIp : "127.0.0.1"; } }
-        public int Port { get { return mPort > 0 ? mPort : 15216; } }
-        public string FontName { get { return !string.IsNullOrEmpty(mFontName) ? mFontName : "黑体"; } }
-        public double FontHeight { get { return mFontHeight > 0.0f ? mFontHeight : 3.5f; } }
-        public double LineWidth { get { return mLineWidth > 0.0f ? mLineWidth : 0.4; } }
-        public double Radius { get { return mRadius > 0.0f ? mRadius : 10.0f; } }
-        public double CornerRadius { get { return mCornerRadius > 0.0f ? mCornerRadius : 1.5f; } }
+        public string IP { get { return !string.IsNullOrEmpty(mIp) ? mIp : LPA_Params.IP; } }
+        public int Port { get { return mPort > 0 ? mPort : LPA_Params.PORT1; } }
+        public string FontName { get { return !string.IsNullOrEmpty(mFontName) ? mFontName : LPA_Params.DEFAULT_FONT_NAME; } }
+        public double FontHeight { get { return mFontHeight > 0.0f ? mFontHeight : LPA_Params.DEFAULT_FONT_HEIGHT; } }
+        public double LineWidth { get { return mLineWidth > 0.0f ? mLineWidth : LPA_Params.DEFAULT_LINE_WIDTH; } }
+        public double Radius { get { return mRadius > 0.0f ? mRadius : LPA_Params.DEFAULT_RADIUS; } }
+        public double CornerRadius { get { return mCornerRadius > 0.0f ? mCornerRadius : LPA_Params.DEFAULT_CORNER_RADIUS; } }
 
         protected string getFontName(string fontName)
         {
@@ -259,7 +259,7 @@ namespace RalveRia.LPAPI
                         }
                         // The reply was valid but not a JSON object. It gets its own nonzero code,
                         // which differs from the transport failure below.
-                        return new LPA_Response(92, null);
+                        return new LPA_Response(LPA_Result.NETWORK_ERROR, null);
                     }
                 }
             }
@@ -267,7 +267,7 @@ namespace RalveRia.LPAPI
             {
                 // All failures, including timeouts and malformed JSON, come back as a response
                 // object rather than an exception. Callers therefore never see null from Request.
-                return new LPA_Response(95, null);
+                return new LPA_Response(LPA_Result.NETWORK_EXCEPTION, null);
             }
         }
         public int ItemOrientation
@@ -436,14 +436,14 @@ namespace RalveRia.LPAPI
             LPA_Response response = Request("GetPageInfo");
             return (response.StatusCode != 0) ? null : LPA_PageInfo.Parse(response.ResultInfo as Dictionary<string, object>);
         }
-        public LPA_PageImage GetPageImage(int page = 0, int format = 96)
+        public LPA_PageImage GetPageImage(int page = 0, int format = TargetImageFormat.LPATIF_BASE64_PNG)
         {
             LPA_Response response = Request("GetPageImage", HttpParam.Create("page", page).Append("format", format));
             return (response.StatusCode != 0) ? null : LPA_PageImage.Parse(response.ResultInfo as Dictionary<string, object>);
         }
         public MemoryStream GetJobPage(int page = 0)
         {
-            LPA_PageImage info = GetPageImage(page, 96);
+            LPA_PageImage info = GetPageImage(page, TargetImageFormat.LPATIF_BASE64_PNG);
             return (info != null) ? DecodeImage(info.Data) : null;
         }
         public List<MemoryStream> GetJobPages()
