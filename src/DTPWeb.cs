@@ -702,7 +702,7 @@ namespace RalveRia.LPAPI
                 AppendMM(PARAM_WIDTH, diameter).AppendMM(PARAM_HEIGHT, diameter).
                 AppendMM(PARAM_LINE_WIDTH, getLineWidth(lineWidth));
             // A null fill means outline.
-            if (fill != null && (bool)fill) { Request("FillEllipse", param); }
+            if (fill == true) { Request("FillEllipse", param); }
             else { Request("DrawEllipse", param); }
         }
         public void FillCircle(double x = 0, double y = 0, double? radius = null)

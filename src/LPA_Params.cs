@@ -18,9 +18,9 @@ namespace RalveRia.LPAPI
         /// </summary>
         public static int? AdjustOrientation(int? orientation)
         {
-            if (orientation != null && ((int)orientation) > 3)
+            if (orientation != null && orientation > 3)
             {
-                return (int)orientation / 90;
+                return orientation / 90;
             }
             return orientation;
         }

@@ -35,11 +35,10 @@ namespace RalveRia.LPAPI
             };
             // Only a List<object> fills previewData; any other type leaves it null, and a null
             // item throws on ToString.
-            var ret = info["previewData"];
-            if (ret is List<object>)
+            if (info["previewData"] is List<object> items)
             {
                 var data = new List<string>();
-                foreach (var item in ret as List<object>)
+                foreach (var item in items)
                 {
                     data.Add(item.ToString());
                 }
