@@ -35,11 +35,6 @@ namespace RalveRia.LPAPI
         protected const string PARAM_CHAR_SPACE = "charSpace";
         protected const string PARAM_LINE_SPACE = "lineSpace";
         protected const string PARAM_LEADING_INDENT = "leadingIndent";
-        /// <summary>
-        /// Every coordinate a drawing method sends is shifted by MarginH/MarginV and
-        /// OffsetX/OffsetY, so a caller works in label space and the margins stay invisible. For
-        /// example, x = 5 with MarginH = 2 and OffsetX = 1 goes out as 8 mm.
-        /// </summary>
         protected const string PARAM_TEXT_HEIGHT = "textHeight";
         protected const string PARAM_TYPE = "type";
         protected const string PARAM_ECC_LEVEL = "eccLevel";
@@ -206,6 +201,11 @@ namespace RalveRia.LPAPI
             return (cornerRadius != null && cornerRadius > 0) ? (double)cornerRadius : CornerRadius;
         }
 
+        /// <summary>
+        /// Every coordinate a drawing method sends is shifted by MarginH/MarginV and
+        /// OffsetX/OffsetY, so a caller works in label space and the margins stay invisible. For
+        /// example, x = 5 with MarginH = 2 and OffsetX = 1 goes out as 8 mm.
+        /// </summary>
         public double MarginH { get; protected set; }
         public double MarginV { get; protected set; }
         public double OffsetX { get; set; }
