@@ -789,12 +789,12 @@ namespace RalveRia.LPAPI
         {
             // Printing and previewing both go to the same endpoint, distinguished only by the
             // action number; 4096 is the one Print uses.
-            LPA_Response response = Request(new LPA_RequestOptions("Print") { ContentType = "application/json;charset=utf-8", Data = json }, HttpParam.Create().Append("action", 4096));
+            LPA_Response response = Request(new LPA_RequestOptions("Print") { ContentType = LPA_ContentTypes.JSON, Data = json }, HttpParam.Create().Append("action", 4096));
             return response != null && response.StatusCode == 0;
         }
         public LPA_PreviewResult Preview(int action, string json)
         {
-            LPA_Response response = Request(new LPA_RequestOptions("Print") { ContentType = "application/json;charset=utf-8", Data = json }, HttpParam.Create().Append("action", action));
+            LPA_Response response = Request(new LPA_RequestOptions("Print") { ContentType = LPA_ContentTypes.JSON, Data = json }, HttpParam.Create().Append("action", action));
             if (response == null || response.StatusCode != 0) { return null; }
             // For action 4096 no result body is parsed, and a bare success result is returned
             // instead.

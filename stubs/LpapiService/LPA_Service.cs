@@ -122,7 +122,7 @@ namespace RalveRia.LPAPI
             {
                 [LPA_Response.STATUS_CODE] = response.StatusCode, [LPA_Response.RESULT_INFO] = response.ResultInfo
             });
-            context.Response.ContentType = "application/json;charset=utf-8";
+            context.Response.ContentType = LPA_ContentTypes.JSON;
             context.Response.OutputStream.Write(reply);
             context.Response.Close();
         }
